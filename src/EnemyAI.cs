@@ -54,9 +54,7 @@ public class EnemyAI : MonoBehaviour {
             animation.CrossFade(walkAnim.name);
         }
 
-        // The squared distance is compared with the unsquared attackDistance, so a value of 1.8
-        // triggers within about 1.34 units.
-        if ((target.position - myTransform.position).sqrMagnitude <= attackDistance && saveTime + attackDelay <= Time.time)
+        if ((target.position - myTransform.position).sqrMagnitude <= attackDistance * attackDistance && saveTime + attackDelay <= Time.time)
         {
             Attack();
         }

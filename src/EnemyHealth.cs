@@ -37,9 +37,7 @@ public class EnemyHealth : MonoBehaviour {
 
                 if (rndNum == 4)
                 {
-                    // The integer Range excludes its upper bound, so the last loot entry is never
-                    // chosen.
-                    Instantiate(loot[Random.Range(0, loot.Length - 1)], transform.position, Quaternion.identity);
+                    Instantiate(loot[Random.Range(0, loot.Length)], transform.position, Quaternion.identity);
                 }
             }
 

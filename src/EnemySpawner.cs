@@ -34,8 +34,6 @@ public class EnemySpawner : MonoBehaviour {
 
     public void Spawn ()
     {
-        // The upper bound is exclusive, so the last prefab is never spawned, and a single-entry
-        // array always gives index 0.
-        Instantiate(spawnedObject[Random.Range(0, spawnedObject.Length - 1)], myTransform.position, myTransform.rotation);
+        Instantiate(spawnedObject[Random.Range(0, spawnedObject.Length)], myTransform.position, myTransform.rotation);
     }
 }

@@ -103,10 +103,11 @@ public class ObjectivesSystem : MonoBehaviour {
     }
 
     /// <summary>
-    /// This receives kill messages on any day, so it also lowers value on surviving or box days.
+    /// Kill messages count only on hunting days.
     /// </summary>
     public void ChangeValue (int value)
     {
+        if (objectives[currentDay].objectiveType == ObjectiveType.hunting)
         objectives[currentDay].value -= value;
     }
 
@@ -164,8 +165,7 @@ public class ObjectivesSystem : MonoBehaviour {
                     taskText.text = "Destroy " + objectives[currentDay].value.ToString("F0") + " enemies";
                 }
 
-                // The check uses exact equality, so a count that skips past zero never completes.
-                if (objectives[currentDay].value == 0)
+                if (objectives[currentDay].value <= 0)
                 {
                     CompleteTask();
                 }
@@ -208,7 +208,7 @@ public class ObjectivesSystem : MonoBehaviour {
                     taskText.text = "Find " + objectives[currentDay].value + " box(es)";
                 }
 
-                if (objectives[currentDay].value == 0)
+                if (objectives[currentDay].value <= 0)
                 {
                     CompleteTask();
                 }
@@ -227,9 +227,8 @@ public class ObjectivesSystem : MonoBehaviour {
 	/// Formats seconds as text in the given pattern, and unknown patterns return "error".
 	/// </summary>
 	public string FloatToTime(float toConvert, string format) {
-		// This tests the field time rather than the argument, returning the raw pattern once the
-		// countdown ends.
-		if (time <= 0) return format;			
+		// A time at or below zero returns the raw pattern.
+		if (toConvert <= 0) return format;			
 		
 		switch(format) 
 		{

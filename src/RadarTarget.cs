@@ -28,9 +28,7 @@ public class RadarTarget : MonoBehaviour {
         {
             myTransform.position = target.position;
 
-            // The squared distance is compared with radarDistance, so 40 shows the marker within
-            // about 6.3 units.
-            if ((target.position - player.position).sqrMagnitude <= radarDistance)
+            if ((target.position - player.position).sqrMagnitude <= radarDistance * radarDistance)
             {
                 myTransform.GetChild(0).gameObject.SetActive(true);
             }
