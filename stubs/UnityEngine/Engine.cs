@@ -117,12 +117,12 @@ namespace UnityEngine
 
 		internal static IEnumerable<GameObject> Live() => objects.Where(o => o.inScene && o.activeInHierarchy).ToList();
 
-		static List<MonoBehaviour> Behaviours() => Live().SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
+		static MonoBehaviour[] Behaviours() => Object.FindObjectsOfType<MonoBehaviour>();
 
 		static void Callback(string name)
 		{
 			foreach (var b in Behaviours())
-				if (b && b.enabled && b.gameObject.activeInHierarchy)
+				if (b.enabled && b.gameObject.activeInHierarchy)
 					b.Call(name);
 		}
 

@@ -49,7 +49,7 @@ namespace UnityEngine
 		{
 			hitInfo = default;
 			var dir = direction.normalized;
-			foreach (var c in Colliders().Where(c => (layerMask & 1 << c.gameObject.layer) != 0))
+			foreach (var c in Object.FindObjectsOfType<Collider>().Where(c => (layerMask & 1 << c.gameObject.layer) != 0))
 			{
 				float near = float.NegativeInfinity, far = float.PositiveInfinity;
 				for (int axis = 0; axis < 3; axis++)
@@ -72,8 +72,6 @@ namespace UnityEngine
 			return hitInfo.collider != null;
 		}
 
-		static List<Collider> Colliders() => Engine.Live().SelectMany(o => o.components.OfType<Collider>()).ToList();
-
 		static bool Overlap(Collider a, Collider b)
 		{
 			for (int axis = 0; axis < 3; axis++)
@@ -85,12 +83,12 @@ namespace UnityEngine
 		/// <summary>One fixed step: bodies move, and triggers that begin to overlap tell both sides.</summary>
 		internal static void Simulate()
 		{
-			foreach (var body in Engine.Live().SelectMany(o => o.components.OfType<Rigidbody>()))
+			foreach (var body in Object.FindObjectsOfType<Rigidbody>())
 				body.transform.position += body.velocity * Time.fixedDeltaTime;
-			var all = Colliders();
+			var all = Object.FindObjectsOfType<Collider>();
 			var now = new HashSet<(Collider, Collider)>();
-			for (int i = 0; i < all.Count; i++)
-				for (int j = i + 1; j < all.Count; j++)
+			for (int i = 0; i < all.Length; i++)
+				for (int j = i + 1; j < all.Length; j++)
 					if ((all[i].isTrigger || all[j].isTrigger) && all[i].gameObject != all[j].gameObject && Overlap(all[i], all[j]))
 					{
 						now.Add((all[i], all[j]));
