@@ -34,9 +34,7 @@ public class Bullet : MonoBehaviour {
 	
 	void FixedUpdate () {
 		gameObject.GetComponent<Rigidbody>().velocity = bulletSpeed;
-		// Gravity is subtracted per physics step, not scaled by time, so the drop rate follows the
-		// fixed timestep.
-		bulletSpeed.y -= gravity;
+		bulletSpeed.y -= gravity * Time.deltaTime;
 		// This reschedules destruction every step, and any call destroys the bullet within 3
 		// seconds.
 		DestroyObject(gameObject, 3); 
@@ -58,13 +56,13 @@ public class Bullet : MonoBehaviour {
             if (hit.collider.tag == "Enemy")
             {
                 hit.collider.SendMessageUpwards("HitParticle", hit.point, SendMessageOptions.DontRequireReceiver);
-                Instantiate(enemyHitEffect, hit.point, Quaternion.FromToRotation(hit.transform.eulerAngles, Vector3.up));
+                Instantiate(enemyHitEffect, hit.point, Quaternion.FromToRotation(Vector3.up, hit.normal));
             }
 
             //Concrete
             if (hit.collider.tag == "Concrete")
             {
-                Instantiate(concreteHitEffect, hit.point, Quaternion.FromToRotation(hit.transform.eulerAngles, Vector3.up));
+                Instantiate(concreteHitEffect, hit.point, Quaternion.FromToRotation(Vector3.up, hit.normal));
             }
 
 

@@ -29,9 +29,7 @@ public class Footsteps : MonoBehaviour {
     {
         if (rigid.velocity.magnitude > 0.1f)
         {
-            // fixedDeltaTime is used inside Update, so the step rate follows the frame rate
-            // instead of elapsed time.
-            stepCycle += ((rigid.velocity.magnitude) + (speed)) * Time.fixedDeltaTime;
+            stepCycle += ((rigid.velocity.magnitude) + (speed)) * Time.deltaTime;
         }
 
         if (!(stepCycle > nextStep))

@@ -104,7 +104,7 @@ public class JobTests
 	{
 		var bullet = Make("Bullet").AddComponent<Bullet>();
 		Engine.Step(0.1f);
-		Assert.True(bullet.transform.position.z > 0 && bullet.transform.position.y < 0);
+		Assert.True(bullet.transform.position.z > 0 && bullet.transform.position.y < 0 && bullet.transform.position.y > -0.1f);
 		Engine.Run(2.95f);
 		Assert.False(bullet);
 	}

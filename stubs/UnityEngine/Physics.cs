@@ -32,6 +32,7 @@ namespace UnityEngine
 	{
 		public Collider collider;
 		public Vector3 point;
+		public Vector3 normal;
 		public float distance;
 
 		public Transform transform => collider.transform;
@@ -52,6 +53,7 @@ namespace UnityEngine
 			foreach (var c in Object.FindObjectsOfType<Collider>().Where(c => (layerMask & 1 << c.gameObject.layer) != 0))
 			{
 				float near = float.NegativeInfinity, far = float.PositiveInfinity;
+				var normal = Vector3.zero;
 				for (int axis = 0; axis < 3; axis++)
 				{
 					float min = c.transform.position[axis] - c.extents[axis], max = c.transform.position[axis] + c.extents[axis];
@@ -62,12 +64,14 @@ namespace UnityEngine
 						continue;
 					}
 					float t1 = (min - origin[axis]) / dir[axis], t2 = (max - origin[axis]) / dir[axis];
+					if (Math.Min(t1, t2) > near)
+						normal = new Vector3(axis == 0 ? -Math.Sign(dir.x) : 0, axis == 1 ? -Math.Sign(dir.y) : 0, axis == 2 ? -Math.Sign(dir.z) : 0);
 					near = Math.Max(near, Math.Min(t1, t2));
 					far = Math.Min(far, Math.Max(t1, t2));
 				}
 				// A ray that starts inside a collider does not hit it.
 				if (near >= 0 && near <= far && near <= maxDistance && (hitInfo.collider == null || near < hitInfo.distance))
-					hitInfo = new RaycastHit { collider = c, point = origin + dir * near, distance = near };
+					hitInfo = new RaycastHit { collider = c, point = origin + dir * near, normal = normal, distance = near };
 			}
 			return hitInfo.collider != null;
 		}
