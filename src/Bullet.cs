@@ -68,7 +68,7 @@ public class Bullet : MonoBehaviour {
 
             Destroy(gameObject);
         }
-		// The line uses positions that nothing shown updates after Start.
+		// Nothing updates either position after Start.
 		Debug.DrawLine(lastPosition, currentPosition, Color.red);
 	}
 }

@@ -25,7 +25,7 @@ public class CamController : MonoBehaviour {
         if (target)
         {
             // Lerp with speed times deltaTime gives smoothing that depends on frame rate, and a
-            // factor above 1 overshoots.
+            // factor of 1 or more moves straight onto the target.
             myTransform.position = Vector3.Lerp(myTransform.position, target.position, speed * Time.deltaTime);
 
             pos = myTransform.position;

@@ -19,7 +19,7 @@ public class ClampPosition : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-        // For min 50 and max 50 bounds, a position of 60 on x is set back to 50.
+        // For min -50 and max 50 bounds, a position of 60 on x is set back to 50.
         pos = myTransform.position;
         pos.x = Mathf.Clamp(pos.x, minX, maxX);
         pos.z = Mathf.Clamp(pos.z, minZ, maxZ);
