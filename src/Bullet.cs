@@ -8,16 +8,16 @@ using UnityEngine;
 public class Bullet : MonoBehaviour {
 
 	[HideInInspector]
-	public Vector3 bulletSpeed = new Vector3 (0, 0, 0);
+	public Vector3 bulletSpeed = Vector3.zero;
 	public float bulletVelocity = 3.0f;
 	public float gravity = 9.8f;
 	public float bulletDamage = 35.0f;
 	public GameObject enemyHitEffect;
     public GameObject concreteHitEffect;
 	[HideInInspector]
-	public Vector3 lastPosition = new Vector3(0, 0, 0);
+	public Vector3 lastPosition = Vector3.zero;
 	[HideInInspector]
-	public Vector3 currentPosition = new Vector3(0, 0, 0);
+	public Vector3 currentPosition = Vector3.zero;
 
     public LayerMask layermask;
 
